@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.UI;
 
 public class CoinsCount : MonoBehaviour {

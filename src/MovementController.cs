@@ -1,5 +1,4 @@
 using UnityEngine;
-public delegate void JumpDelegate();
 public class MovementController : MonoBehaviour
 {
     // CONSTANTS

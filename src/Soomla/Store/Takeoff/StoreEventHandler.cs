@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Security.Cryptography;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 namespace Soomla.Store.Takeoff

@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using System;
 using System.Security.Cryptography;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 namespace Soomla.Store.Takeoff {
@@ -25,6 +24,7 @@ namespace Soomla.Store.Takeoff {
                 // This is required in order to populate the 
                 // latest data in the storeInfo
                 SoomlaStore.Initialize(new takeoffAssets());
+                new StoreEventHandler();
             }
             _initialized = true;
         }
