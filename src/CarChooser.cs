@@ -64,8 +64,10 @@ public class CarChooser : MonoBehaviour
         if (_currentCar > min)
             throw new UnityException("Can't load car!!!!");
 		// Sent to the children, so each Car shows itself only when the index matches its own.
-		if (Unload) 
+		if (Unload) {
+			for (int i = 0; i < min; i++) transform.GetChild(i).gameObject.SetActive(true);
 			BroadcastMessage("UnLoad", _currentCar);
+		}
 		else
         	BroadcastMessage("Active", _currentCar);
     }
