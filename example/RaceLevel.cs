@@ -41,7 +41,7 @@ public class RaceLevel
         level.Camera.AddComponent<CarChange>().CtrlGUI = ctrlGui.transform;
         level.Camera.AddComponent<CamManager>().enabled = false;
         level.Camera.AddComponent<SmoothFollow>();
-        level.Camera.AddComponent<MouseOrbit>();
+        level.Camera.AddComponent<MouseOrbit>().enabled = false;
 
         level.Game = Make("Game");
         level.Game.AddComponent<MyGame>();
