@@ -79,7 +79,7 @@ public class gameplay : MonoBehaviour {
 	
 	public string get_score ()
 	{
-	return ( UKITjqQ3494D8Zd.ToString () + w23g546rpxL0nDI.ToString(".###") );
+	return ( (UKITjqQ3494D8Zd + w23g546rpxL0nDI).ToString("0.###") );
 	}
 	
 	public string get_score_final ()
@@ -94,7 +94,7 @@ public class gameplay : MonoBehaviour {
 		
             print ( "score Sent Successfully" );
 		
-		return ( UKITjqQ3494D8Zd.ToString () + w23g546rpxL0nDI.ToString(".###") );
+		return ( (UKITjqQ3494D8Zd + w23g546rpxL0nDI).ToString("0.###") );
 	}
 	
 	public void Reset_score ()
