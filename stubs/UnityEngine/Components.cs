@@ -49,7 +49,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider.transform; } }
     }
@@ -106,7 +105,7 @@ namespace UnityEngine
                         miss = near > far;
                     }
                     if (!miss && !inside && near <= maxDistance)
-                        hits.Add(new RaycastHit { distance = near, point = origin + d * near, collider = box });
+                        hits.Add(new RaycastHit { distance = near, collider = box });
                 }
             }
             return hits.OrderBy(h => h.distance).ToArray();
@@ -186,19 +185,16 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public int width { get; private set; }
-        public int height { get; private set; }
+        public Texture2D(int width, int height) { }
         public byte[] data { get; internal set; }
     }
 
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture.name };
+            return new Sprite { texture = texture, name = texture.name };
         }
     }
 

@@ -42,8 +42,6 @@ namespace UnityEngine
                 return c.gameObject.Clone(null).components[c.gameObject.components.IndexOf(c)];
             return ((GameObject)original).Clone(null);
         }
-
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
     }
 
     public sealed class GameObject : Object
@@ -119,7 +117,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 
         public T[] GetComponentsInChildren<T>()
         {
@@ -285,12 +282,11 @@ namespace UnityEngine
         public static void print(object message) { Console.WriteLine(message); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Quaternion _rotation = Quaternion.identity;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 position { get; set; }
-        public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion rotation
         {
             get { return _rotation; }
@@ -311,7 +307,6 @@ namespace UnityEngine
         public int GetChildCount() { return children.Count; }
         public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return parent == null ? 0 : parent.children.IndexOf(this); }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
