@@ -41,7 +41,7 @@ public class CarControllerV2 : MonoBehaviour
         if (steer != 0f)
         {
             // Moving backwards when the velocity points more than 90° away from forward.
-            bool backwards = v.magnitude > 0f && Vector3.Distance(v.normalized, transform.forward) > 1.41421356f;
+            bool backwards = Vector3.Dot(v, transform.forward) < 0f;
             transform.rotation = transform.rotation * Quaternion.Euler(0f, steer * turnRate * dt, 0f);
             v = transform.forward * (backwards ? -v.magnitude : v.magnitude);
         }

@@ -191,7 +191,7 @@ namespace UnityEngine
             {
                 if (c is Transform t)
                 {
-                    if (!(t.GetType() == typeof(Transform))) copy.AddComponent(t.GetType());
+                    if (t.GetType() != typeof(Transform)) copy.AddComponent(t.GetType());
                     copy.transform.position = t.position;
                     copy.transform.rotation = t.rotation;
                     continue;
