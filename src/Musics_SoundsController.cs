@@ -20,7 +20,11 @@ public class Musics_SoundsController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        GameObject.Find("Music Player").GetComponent<Canvas>().enabled = !Paused;
+        if (Paused != _prePaused)
+        {
+            GameObject.Find("Music Player").GetComponent<Canvas>().enabled = !Paused;
+            _prePaused = Paused;
+        }
 
         GameObject[] allMusics = GameObject.FindGameObjectsWithTag("Musics");
 

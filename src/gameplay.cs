@@ -100,6 +100,7 @@ public class gameplay : MonoBehaviour {
 	public void Reset_score ()
 	{
 	UKITjqQ3494D8Zd = 0;
+	w23g546rpxL0nDI = 0;
 	Anti_Hack.clear_hack_data();	
 	}
 

@@ -93,7 +93,8 @@ public class MenuTests : SceneTest
         Assert.Equal("t2", Get<Text>("Music Name").text);
 
         Add<CreateMusicPlayer>("cmp").MusicPlayAllowed = false;
-        Host.Frame();
+        Host.Frames(3);
+        Assert.False(Get<Canvas>("Music Player").enabled);
         Assert.All(Tracks(), a => Assert.Equal(0f, a.volume));
         GameObject.Find("Musics").SendMessage("MuteOff");
         Assert.All(Tracks(), a => Assert.Equal(1f, a.volume));

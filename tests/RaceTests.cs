@@ -129,7 +129,7 @@ public class RaceTests : SceneTest
         Assert.Equal(score, float.Parse(PlayerPrefs.GetString("UKITjqQ3494D8Zd")) + float.Parse(PlayerPrefs.GetString("w23g546rpxL0nDI")), 2);
         Assert.Equal(2, coins.Count(c => c.Activated));
         Assert.Equal(0, Game(level).GameTime);
-        Assert.Equal(0, Play(level).UKITjqQ3494D8Zd);
+        Assert.Equal("0", Play(level).get_score());
         Assert.True(level.WinWall.GetComponent<BoxCollider>().isTrigger);
         level.Finish.SendMessage("OnTriggerExit", level.CarCollider);
         Assert.False(level.WinWall.GetComponent<BoxCollider>().isTrigger);
