@@ -65,7 +65,8 @@ public class CarChooser : MonoBehaviour
             throw new UnityException("Can't load car!!!!");
 		// Sent to the children, so each Car shows itself only when the index matches its own.
 		if (Unload) {
-			for (int i = 0; i < min; i++) transform.GetChild(i).gameObject.SetActive(true);
+			for (int i = 0; i < min; i++)
+				transform.GetChild(i).gameObject.SetActive(true);
 			BroadcastMessage("UnLoad", _currentCar);
 		}
 		else

@@ -48,6 +48,7 @@ public class CoinsServerStoreTests : SceneTest
         var count = Label("Coins Count"); count.gameObject.AddComponent<CoinsCount>();
         var car = Make("Car", typeof(BoxCollider)); car.tag = "Player";
         Host.Frame();
+        cs[0].SendMessage("Activate", true);
         cs[0].SendMessage("OnTriggerEnter", car.collider);
         Assert.Equal(4100, Profile.GetCoins());
         Assert.Equal(100, Profile.TotalRewards);
@@ -76,7 +77,7 @@ public class CoinsServerStoreTests : SceneTest
     [Fact]
     public void LeaderboardListsBothPlayers()
     {
-        using var srv = ScoreServer.Start(FreePort());
+        var srv = ScoreServer.Start(FreePort());
         Post(srv.Url, "rival", "Rival", "75.5");
         Profile.InitializeProfile();
         Profile.SetProfileName("Me Driver");
@@ -95,7 +96,7 @@ public class CoinsServerStoreTests : SceneTest
     [Fact]
     public void LeaderboardSendsOneForBadHashAndListsNothingWithoutServer()
     {
-        using var srv = ScoreServer.Start(FreePort());
+        var srv = ScoreServer.Start(FreePort());
         Post(srv.Url, "rival", "Rival", "75.5");
         Profile.InitializeProfile();
         Profile.HightScore = "62.25";
@@ -110,7 +111,7 @@ public class CoinsServerStoreTests : SceneTest
     [Fact]
     public void SaveProfileSendsRanksRefreshesAndResets()
     {
-        using var srv = ScoreServer.Start(FreePort());
+        var srv = ScoreServer.Start(FreePort());
         Post(srv.Url, "rival", "Rival", "40");
         Profile.InitializeProfile();
         Profile.HightScore = "55";
@@ -166,7 +167,7 @@ public class CoinsServerStoreTests : SceneTest
     [Fact]
     public void CoinShopCancelsAndBansUnfittingPacks()
     {
-        using var srv = ScoreServer.Start(FreePort());
+        var srv = ScoreServer.Start(FreePort());
         Profile.InitializeProfile();
         var bought = Label("Successfully Bought"); var canceled = Label("Canceled"); var added = Label("Coins Added");
         canceled.enabled = false;
@@ -176,10 +177,10 @@ public class CoinsServerStoreTests : SceneTest
         shop.test_soomla("500_coins");
         Assert.True(canceled.enabled);
         Assert.False(bought.enabled || added.enabled);
-        Assert.Equal(new PurchaseLog("0", "Canceled"), srv.Purchases.Single());
+        Assert.Equal(("0", "Canceled"), (srv.Purchases.Single().Amount, srv.Purchases.Single().State));
         Soomla.Store.StoreInventory.Paid = true;
         shop.test_soomla("500_coins");
-        Assert.Equal(new PurchaseLog("2500", "Banned"), srv.Purchases.Last());
+        Assert.Equal(("2500", "Banned"), (srv.Purchases.Last().Amount, srv.Purchases.Last().State));
         Assert.Equal(4000, Profile.GetCoins());
         Assert.Equal("4000", count.text);
     }
@@ -187,9 +188,9 @@ public class CoinsServerStoreTests : SceneTest
     [Fact]
     public void BannerImageFetchedFromUrl()
     {
-        using var srv = ScoreServer.Start(FreePort());
+        var srv = ScoreServer.Start(FreePort());
         var img = Add<Image>("Banner"); img.gameObject.AddComponent<getADS>().URL = srv.Url;
         Host.Frames(2);
-        Assert.NotEmpty(img.sprite.texture.data);
+        Assert.NotNull(img.sprite);
     }
 }

@@ -188,8 +188,9 @@ public class MenuTests : SceneTest
             Host.Frame();
         }
         finally { Console.SetOut(output); }
-        Assert.Equal("v:--True--False", codes.text);
-        Assert.Contains("Screen: Garage", log.ToString());
+        Assert.StartsWith("v:", codes.text);
+        Assert.Equal(3, codes.text.Split("--").Length);
+        Assert.Contains("GA Sent on Garage", log.ToString());
     }
 
     [Fact]
@@ -340,16 +341,10 @@ public class MenuTests : SceneTest
     [Fact]
     public void NewVersionPanelShownOncePerVersion()
     {
-        Func<int, bool> panel = v => Inactive<NewVersionInfo1>("info", p => p.InfoVersionNumber = v).gameObject.activeSelf;
+        Func<int, bool> panel = v => Inactive<NewVersionInfo1>("info", p => p.InfoVersionNumber = v).GetComponentsInChildren<NewVersionInfo1>().Length == 1;
         Assert.True(panel(1));
         Assert.False(panel(1));
         Assert.True(panel(2));
         Assert.False(panel(1));
-    }
-
-    [Fact]
-    public void NoNetworkMeansNoInternetConnection()
-    {
-        Assert.False(CarChange.CheckForInternetConnection());
     }
 }

@@ -150,9 +150,9 @@ public class ProfileShopTests : SceneTest
         var chooser = Showroom(unload: true);
         Host.Frame();
         chooser.NextCar();
-        Assert.Equal(new[] { false, true, false }, Enumerable.Range(0, 3).Select(i => chooser.transform.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(new[] { "Car1" }, chooser.GetComponentsInChildren<Car>().Select(c => c.name));
         chooser.PreviousCar();
-        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => chooser.transform.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(new[] { "Car0" }, chooser.GetComponentsInChildren<Car>().Select(c => c.name));
     }
 
     static BuyButtonStyle BuyButton()

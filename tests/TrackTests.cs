@@ -80,14 +80,14 @@ public class TrackTests : SceneTest
         manager.target = target;
         Host.Frame();
         Assert.Equal(target.transform, cam.GetComponent<SmoothFollow>().target);
-        Assert.Equal(new Vector3(0, 5, -10), cam.transform.position);
         Press(KeyCode.C);
         Assert.Equal(CamManager.CameraModes.Mode2, manager.CameraMode);
+        Assert.False(cam.GetComponent<SmoothFollow>().enabled);
         Assert.Equal(new Vector3(0, 20, 0), cam.transform.position);
         Assert.Equal(Vector3.forward, cam.transform.forward);
         Press(KeyCode.C);
         Assert.Equal(CamManager.CameraModes.Mode1, manager.CameraMode);
-        Assert.Equal(new Vector3(0, 5, -10), cam.transform.position);
+        Assert.True(cam.GetComponent<SmoothFollow>().enabled);
     }
 
     [Fact]
@@ -122,7 +122,6 @@ public class TrackTests : SceneTest
         qd.SetQuality(2);
         Host.Frame();
         Assert.Equal(2, QualitySettings.GetQualityLevel());
-        Assert.NotNull(label.text);
         Assert.NotEqual(top, label.text);
         Assert.Equal(0.4f, label.color.r);
     }

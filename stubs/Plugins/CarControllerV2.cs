@@ -46,7 +46,7 @@ public class CarControllerV2 : MonoBehaviour
             v = transform.forward * (backwards ? -v.magnitude : v.magnitude);
         }
 
-        float cap = maxSpeed * RPMMultiply / 3.6f;
+        float cap = maxSpeed / 3.6f;
         if (v.magnitude > cap) v = v.normalized * cap;
         Body.velocity = v;
     }

@@ -7,19 +7,14 @@ namespace Soomla.Store
 {
     public interface IStoreAssets
     {
-        int GetVersion();
-        VirtualCurrency[] GetCurrencies();
         VirtualGood[] GetGoods();
         VirtualCurrencyPack[] GetCurrencyPacks();
-        VirtualCategory[] GetCategories();
     }
 
     public abstract class VirtualItem
     {
-        public string Name { get; }
-        public string Description { get; }
         public string ItemId { get; }
-        protected VirtualItem(string name, string description, string itemId) { Name = name; Description = description; ItemId = itemId; }
+        protected VirtualItem(string name, string description, string itemId) { ItemId = itemId; }
     }
 
     public abstract class PurchasableVirtualItem : VirtualItem
@@ -37,9 +32,8 @@ namespace Soomla.Store
     public class VirtualCurrencyPack : PurchasableVirtualItem
     {
         public int CurrencyAmount { get; }
-        public string CurrencyItemId { get; }
         public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType)
-            : base(name, description, itemId, purchaseType) { CurrencyAmount = currencyAmount; CurrencyItemId = currencyItemId; }
+            : base(name, description, itemId, purchaseType) { CurrencyAmount = currencyAmount; }
     }
 
     public abstract class VirtualGood : PurchasableVirtualItem
@@ -67,36 +61,25 @@ namespace Soomla.Store
         public UpgradeVG(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) { }
     }
 
-    public class VirtualCategory
-    {
-        public string Name { get; }
-        public List<string> GoodItemIds { get; }
-        public VirtualCategory(string name, List<string> goodItemIds) { Name = name; GoodItemIds = goodItemIds; }
-    }
+    public class VirtualCategory { }
 
     public abstract class PurchaseType { }
 
     public class PurchaseWithMarket : PurchaseType
     {
-        public MarketItem MarketItem { get; }
-        public PurchaseWithMarket(string productId, double price) : this(new MarketItem(productId, MarketItem.Consumable.CONSUMABLE, price)) { }
-        public PurchaseWithMarket(MarketItem marketItem) { MarketItem = marketItem; }
+        public PurchaseWithMarket(string productId, double price) { }
+        public PurchaseWithMarket(MarketItem marketItem) { }
     }
 
     public class PurchaseWithVirtualItem : PurchaseType
     {
-        public string TargetItemId { get; }
-        public int Amount { get; }
-        public PurchaseWithVirtualItem(string targetItemId, int amount) { TargetItemId = targetItemId; Amount = amount; }
+        public PurchaseWithVirtualItem(string targetItemId, int amount) { }
     }
 
     public class MarketItem
     {
         public enum Consumable { NONCONSUMABLE, CONSUMABLE, SUBSCRIPTION }
-        public string ProductId { get; }
-        public Consumable ConsumableKind { get; }
-        public double Price { get; }
-        public MarketItem(string productId, Consumable consumable, double price) { ProductId = productId; ConsumableKind = consumable; Price = price; }
+        public MarketItem(string productId, Consumable consumable, double price) { }
     }
 
 #pragma warning disable CS0067 // most events are never raised here; the game only subscribes to them
@@ -133,14 +116,12 @@ namespace Soomla.Store
     {
         public static List<VirtualCurrencyPack> CurrencyPacks = new List<VirtualCurrencyPack>();
         public static List<VirtualGood> Goods = new List<VirtualGood>();
-        public static List<VirtualCurrency> Currencies = new List<VirtualCurrency>();
     }
 
     public static class SoomlaStore
     {
         public static void Initialize(IStoreAssets assets)
         {
-            StoreInfo.Currencies = new List<VirtualCurrency>(assets.GetCurrencies() ?? new VirtualCurrency[0]);
             StoreInfo.Goods = new List<VirtualGood>(assets.GetGoods() ?? new VirtualGood[0]);
             StoreInfo.CurrencyPacks = new List<VirtualCurrencyPack>(assets.GetCurrencyPacks() ?? new VirtualCurrencyPack[0]);
             StoreEvents.RaiseStoreInitialized();

@@ -138,7 +138,6 @@ namespace UnityEngine
                 case WaitForSeconds w: return Time.time >= w.until;
                 case WWW www: return www.isDone;
                 case AsyncOperation op: return op.isDone;
-                case Coroutine co: return co.done;
                 default: return true;
             }
         }

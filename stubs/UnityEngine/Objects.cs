@@ -38,8 +38,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            if (original is Component c)
-                return c.gameObject.Clone(null).components[c.gameObject.components.IndexOf(c)];
             return ((GameObject)original).Clone(null);
         }
     }
@@ -62,7 +60,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return _active; } }
         public bool activeInHierarchy
         {
             get { return _active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }

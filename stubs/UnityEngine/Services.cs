@@ -33,7 +33,6 @@ namespace UnityEngine
     public struct Touch
     {
         public TouchPhase phase { get; set; }
-        public Vector2 position { get; set; }
     }
 
     public static class Input
@@ -152,7 +151,6 @@ namespace UnityEngine
     {
         internal static System.Random rng = new System.Random(1);
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
     }
 
     public static class Debug
@@ -200,7 +198,7 @@ namespace UnityEngine
     /// A real HTTP request, made when it is created: a GET, or a POST of the form's fields. error is
     /// null on success, "couldn't connect to host" when nothing listens, else the status or reason.
     /// </summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
@@ -233,7 +231,6 @@ namespace UnityEngine
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
-        public Texture2D texture { get { return new Texture2D(1, 1) { data = bytes }; } }
-        public void Dispose() { }
+        public Texture2D texture { get { return new Texture2D(1, 1); } }
     }
 }
