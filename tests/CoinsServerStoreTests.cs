@@ -177,10 +177,12 @@ public class CoinsServerStoreTests : SceneTest
         shop.test_soomla("500_coins");
         Assert.True(canceled.enabled);
         Assert.False(bought.enabled || added.enabled);
-        Assert.Equal(("0", "Canceled"), (srv.Purchases.Single().Amount, srv.Purchases.Single().State));
+        var log = srv.Purchases.Single();
+        Assert.Equal(("0", "Canceled"), (log.Amount, log.State));
         Soomla.Store.StoreInventory.Paid = true;
         shop.test_soomla("500_coins");
-        Assert.Equal(("2500", "Banned"), (srv.Purchases.Last().Amount, srv.Purchases.Last().State));
+        log = srv.Purchases.Last();
+        Assert.Equal(("2500", "Banned"), (log.Amount, log.State));
         Assert.Equal(4000, Profile.GetCoins());
         Assert.Equal("4000", count.text);
     }
