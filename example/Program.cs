@@ -47,7 +47,7 @@ public static class Program
             Console.WriteLine("Rank: " + Profile.PlayerRank);
             Console.WriteLine("Top players:");
             foreach (var row in board.TopPlayersStr.Split('\n'))
-                if (!row.EndsWith("- ") && row != string.Empty) Console.WriteLine(row);
+                if (row != string.Empty) Console.WriteLine(row);
         }
     }
 }

@@ -74,6 +74,7 @@ public class RaceLevel
         level.Powerup = Make("Powerup");
         level.Powerup.AddComponent<powerup>();
         level.Powerup.AddComponent<MeshRenderer>();
+        level.Powerup.AddComponent<BoxCollider>().isTrigger = true;
 
         level.Finish = Make("Finish");
         level.Finish.AddComponent<BoxCollider>().isTrigger = true;

@@ -17,7 +17,7 @@ static bool First_one_passed = false;
 	}
 	/// <summary>
 	/// Parses Score with float.Parse, which throws on text that is not a number. Returns true when
-	/// the score is below the stored one.
+	/// the score is below the stored one or more than 20 above it.
 	/// </summary>
 	public static bool game_is_hacked(string Score){
 		string key = "ANTI_HACK_SECRET_KEY";
@@ -42,10 +42,10 @@ static bool First_one_passed = false;
 			}
 		My_older_one = float.Parse(olds);
 		if (My_new_one >= My_older_one) {
-			// A rise of more than 20 returns false and is not stored. For example, going from 10
+			// A rise of more than 20 returns true and is not stored. For example, going from 10
 			// to 31.
 			if( My_new_one - My_older_one > 20){
-				return false;
+				return true;
 			}
 		 Is_not_Hacked = false;
 		 }

@@ -125,7 +125,7 @@ public class CarChange : MonoBehaviour {
 
 	public void StartGame()
 	{
-        GameObject.FindGameObjectWithTag ("Player").GetComponent<CarControllerV2>().dashBoard = true;
+        objects[activeObjectIdx].GetComponent<CarControllerV2>().dashBoard = true;
 		ToggleVisibility(CtrlGUI,true);
         game_btn_txt = resume;
 		Time.timeScale=1;

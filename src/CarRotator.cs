@@ -37,5 +37,6 @@ public class CarRotator : MonoBehaviour {
     {
         transform.position = new Vector3(transform.position.x, transform.position.y + Distance, transform.position.z);
         transform.rotation = new Quaternion();
+        _turnBackTime = 0f;
     }
 }

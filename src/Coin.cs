@@ -13,7 +13,7 @@ public class Coin : MonoBehaviour {
 	{
 		Activated = true;
 		if(RandomReward)
-			Reward = Random.Range(MinReward, MaxReward);
+			Reward = Random.Range(MinReward, MaxReward + 1);
 	}
 	
 	void OnTriggerEnter ()

@@ -82,6 +82,8 @@ public class MovementController : MonoBehaviour
 
     void Update()
     {
+        // Key presses last one frame, so the jump is read here and applied at the next physics step.
+        if (Input.GetKeyDown(JumpKey)) jumpPressed = true;
         // Rotate the target around the up vector if necessary, quits if the input value fails damping
         float turnRotation = RightStick.x;
         if (Mathf.Abs(turnRotation) < inputThreshold)
@@ -92,6 +94,7 @@ public class MovementController : MonoBehaviour
     }
 
     private bool grounded;
+    private bool jumpPressed;
 
     // Apply movement in the FixedUpdate method due to physics use
     void FixedUpdate() {
@@ -99,13 +102,15 @@ public class MovementController : MonoBehaviour
         // There are a number of ways you can go about grounding, but the most common is a simple downward raycast.
         // Grounding check happens every time, so a jump can be interrupted before it fully applies force.
         grounded = Physics.Raycast(target.transform.position + (target.transform.up * -groundedCheckOffset), target.transform.up * -1, groundedDistance, groundLayers);
+        bool jump = jumpPressed;
+        jumpPressed = false;
 
         // Check to see if the object is on the ground
         if (grounded)
         {
             target.drag = groundDrag;
 
-            if (Input.GetKeyDown(JumpKey)) {
+            if (jump) {
                 target.AddForce(jumpSpeed * target.transform.up + directionalJumpFactor * target.velocity.normalized, ForceMode.Impulse);
                 if (this.onJump != null) // if anything is listening for the event,
                     this.onJump(); // fire it.

@@ -24,6 +24,9 @@ public class Musics_SoundsController : MonoBehaviour
         {
             GameObject.Find("Music Player").GetComponent<Canvas>().enabled = !Paused;
             _prePaused = Paused;
+            // A resume plays the track that the pause stopped, instead of taking it as finished.
+            if (!Paused && MusicsCount() > 0)
+                PlayerCurrentMusic();
         }
 
         GameObject[] allMusics = GameObject.FindGameObjectsWithTag("Musics");

@@ -139,6 +139,7 @@ public class Profile : MonoBehaviour
 	{
 		if (!PlayerPrefs.HasKey ("Coins")) {
 			SetField ("Coins", 4000);
+			SetProfileToken ();
 		}
         
 		int fieldValue = PlayerPrefs.GetInt ("Coins");
@@ -405,7 +406,7 @@ public class Profile : MonoBehaviour
 		float r = PlayerPrefs.GetFloat ("Car Color_R", 1f);
 		float g = PlayerPrefs.GetFloat ("Car Color_G", 1f);
 		float b = PlayerPrefs.GetFloat ("Car Color_B", 1f);
-		return new Color (r, g, b, 255f);
+		return new Color (r, g, b, 1f);
 	}
 
 	public static void BuyTurbo ()

@@ -17,8 +17,8 @@ public class ZOMBIE : MonoBehaviour {
 		if(IsDead==false)
 		{
 			this.gameObject.transform.LookAt(target.transform);
+			transform.Translate(Vector3.forward*Time.deltaTime*2f);
 		}
-		transform.Translate(Vector3.forward*Time.deltaTime*2f);
 		
 	}
 	void OnCollisionEnter(Collision other)

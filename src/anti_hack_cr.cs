@@ -99,7 +99,7 @@ public class anti_hack_cr : MonoBehaviour {
 	}
 	
 	
-		return null;
+		yield break;
 		
 	}
 	

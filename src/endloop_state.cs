@@ -36,6 +36,8 @@ public class endloop_state : MonoBehaviour {
 	}
 	
 void OnTriggerEnter(Collider other) {
+		if(other.gameObject.tag != "Player")
+			return;
 		float NewScore = GetScore();
 		Security security = GetComponent<Security>();
 			security.Execute();
@@ -45,6 +47,7 @@ void OnTriggerEnter(Collider other) {
                     if (Profile.HightScore == "0" || (float.Parse(Profile.HightScore) > NewScore))
                         {
                         Profile.HightScore = NewScore.ToString();
+                        PlayerPrefs.SetString("AKITjqQ3494D8Zd" , Md5Sum("" + NewScore ) );
                         DisplayHighscoreGUI = true;
                         }
 				}
@@ -68,9 +71,7 @@ void OnTriggerEnter(Collider other) {
 			{
 				print("New Best!");
 				
-				PlayerPrefs.SetString("AKITjqQ3494D8Zd" , Md5Sum("" + NewScore ) );
-				
-				PlayerPrefs.SetString("UKITjqQ3494D8Zd" , current.ToString("#") );
+				PlayerPrefs.SetString("UKITjqQ3494D8Zd" , Mathf.Round(current).ToString() );
 				PlayerPrefs.SetString("w23g546rpxL0nDI" , (current - Mathf.Round(current)).ToString("0.000") );
 				PlayerPrefs.Save();
 			}

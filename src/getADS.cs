@@ -14,6 +14,7 @@ public class getADS : MonoBehaviour {
 	{
 		WWW ads = new WWW(URL);
 		yield return ads;
-		GetComponent<Image>().sprite = Sprite.Create(ads.texture, new Rect(0,0,1600,198), new Vector2(0,0));
+		if (ads.error == null)
+			GetComponent<Image>().sprite = Sprite.Create(ads.texture, new Rect(0,0,1600,198), new Vector2(0,0));
 		}
 }

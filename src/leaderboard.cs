@@ -111,7 +111,7 @@ public class leaderboard : MonoBehaviour {
 		
 		headertxt = temp["player_rank"].Value + "\t" + RotbeShoma ;
 				
-				for (int i = 0; i < 100; i++)
+				for (int i = 0; i < 100 && i < temp ["top10"].Count; i++)
 				{
 			TopPlayersStr += (i + 1) + "- " + Profile.FilterName(temp ["top10"] [i] ["name"].Value) + "\n";
 			TopScores += temp ["top10"] [i] ["score"].Value + "\n";

@@ -16,6 +16,7 @@ public class loadnewscene : MonoBehaviour
 
     public void LoadNextLevelAsync(string name)
     {
+        _stack.Add(Application.loadedLevel);
         StartCoroutine(LoadNextLevelAsyncProc(name));
     }
 

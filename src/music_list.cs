@@ -14,6 +14,8 @@ public class music_list : MonoBehaviour {
 	void Update () {
 		if(!GetComponent<AudioSource>().isPlaying)
 		play_now();
+		if(DisplayTrackName)
+			DisplayTime += Time.deltaTime;
 	}
 	
 	void OnGUI()
@@ -27,7 +29,6 @@ public class music_list : MonoBehaviour {
 		{
 			if(DisplayTime < TimeToDisplayGUI)
 			{
-			DisplayTime += Time.deltaTime;
 			GUI.Label(new Rect(0,0, 300, 100),TrackName,myStyle);
 			}else
 			{

@@ -10,8 +10,8 @@ public class powerup : MonoBehaviour {
     private CarControllerV2 carController;
 
     private static float _turboAccelerationTime = 1 / 0.6f;
-    private static float _turboStartTime = 0;
-    private static float _turboEndTime = 0;
+    private float _turboStartTime = 0;
+    private float _turboEndTime = 0;
 
     private GameObject turboEffect;
 
@@ -70,6 +70,7 @@ public class powerup : MonoBehaviour {
         GetGamePlay().TurboCount++;
 		
 		GetComponent<MeshRenderer>().enabled = false;
+		collider.enabled = false;
 	}
 	
 	MyGamePlay GetGamePlay()

@@ -273,7 +273,7 @@ public class MenuTests : SceneTest
         Assert.False(Get<Canvas>("Music Player").enabled);
         m.Paused = false;
         Host.Frame();
-        Assert.Equal("t1", Playing());
+        Assert.Equal("t0", Playing());
         Assert.True(Get<Canvas>("Music Player").enabled);
     }
 

@@ -110,6 +110,7 @@ public class ProfileShopTests : SceneTest
         Assert.Equal(0, Profile.TurboCount);
         Assert.False(PlayerPrefs.HasKey("Coins"));
         Assert.False(PlayerPrefs.HasKey("Rewards"));
+        Assert.Equal(4000, Profile.GetCoins());
     }
 
     [Fact]

@@ -54,6 +54,21 @@ public class RaceTests : SceneTest
     }
 
     [Fact]
+    public void DashboardOnTheCarThatIsDriven()
+    {
+        Make("Loading", typeof(LoadingFirstTime));
+        var level = RaceLevel.Build();
+        var left = Make("Car 2", typeof(CarControllerV2));
+        left.tag = "Player";
+        left.transform.position = new Vector3(-5, 0, 0);
+        RaceLevel.Run(0.1f);
+        level.Camera.GetComponent<CarChange>().StartGame();
+        Assert.True(left.GetComponent<CarControllerV2>().canControl);
+        Assert.True(left.GetComponent<CarControllerV2>().dashBoard);
+        Assert.False(Car(level).dashBoard);
+    }
+
+    [Fact]
     public void NoControlAndNoClockBeforePlay()
     {
         var level = Race(false);
@@ -114,6 +129,8 @@ public class RaceTests : SceneTest
         var lap = Game(level).GameTime;
         var score = float.Parse(Play(level).get_score());
         Assert.False(level.WinWall.GetComponent<BoxCollider>().isTrigger);
+        level.Finish.SendMessage("OnTriggerEnter", Add<BoxCollider>("Rock"));
+        Assert.Equal("0", Profile.HightScore);
         Finish(level);
         Assert.Equal(lap.ToString(), Profile.HightScore);
         Assert.Equal(score, float.Parse(PlayerPrefs.GetString("UKITjqQ3494D8Zd")) + float.Parse(PlayerPrefs.GetString("w23g546rpxL0nDI")), 2);
@@ -148,6 +165,25 @@ public class RaceTests : SceneTest
     }
 
     [Fact]
+    public void HighScoreHashAndBestLapFollowTheirOwnLaps()
+    {
+        var level = Race();
+        float Best() => float.Parse(PlayerPrefs.GetString("UKITjqQ3494D8Zd")) + float.Parse(PlayerPrefs.GetString("w23g546rpxL0nDI"));
+        RaceLevel.Run(6, 0.5f); // long frames: the lap clock drops one a second
+        Finish(level);
+        Assert.Equal(4, Best());
+        RaceLevel.Run(5);
+        Finish(level);
+        Assert.Equal(4, Best());
+        Assert.Equal(level.Finish.GetComponent<endloop_state>().Md5Sum(Profile.HightScore), PlayerPrefs.GetString("AKITjqQ3494D8Zd"));
+        RaceLevel.Run(3);
+        Play(level).UKITjqQ3494D8Zd = 2;
+        Play(level).w23g546rpxL0nDI = 0.5f;
+        Finish(level);
+        Assert.Equal(2.5f, Best());
+    }
+
+    [Fact]
     public void J11_FallingScoreIsMarked()
     {
         var level = Race();
@@ -155,6 +191,9 @@ public class RaceTests : SceneTest
         Assert.InRange(Play(level).UKITjqQ3494D8Zd, 10, 11);
         Assert.False(level.Finish.GetComponent<Security>().Hacked);
         Play(level).UKITjqQ3494D8Zd = 0;
+        RaceLevel.Run(10);
+        Assert.True(Play(level).UKITjqQ3494D8Zd >= 9999);
+        Play(level).UKITjqQ3494D8Zd = 40; // more than 20 over the stored score
         RaceLevel.Run(10);
         Assert.True(Play(level).UKITjqQ3494D8Zd >= 9999);
     }
@@ -235,6 +274,7 @@ public class RaceTests : SceneTest
         Host.Frame();
         Assert.Equal("3", Get<Text>("Turbo Count").text);
         Assert.False(level.Powerup.GetComponent<MeshRenderer>().enabled);
+        Assert.False(level.Powerup.GetComponent<Collider>().enabled);
         Assert.Empty(Host.Errors);
     }
 

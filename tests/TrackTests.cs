@@ -215,6 +215,7 @@ public class TrackTests : SceneTest
         mc.onJump = () => jumps++;
         body.transform.position = new Vector3(0, 5, 0);
         Press(KeyCode.Space);
+        Host.Frame();
         Assert.Equal(0, jumps);
         Assert.True(body.freezeRotation);
         Box("Ground", new Vector3(0, -1.5f, 0), new Vector3(100, 1, 100));
@@ -229,6 +230,7 @@ public class TrackTests : SceneTest
         Assert.True(body.transform.forward.x != 0);
         Host.Axes["Mouse X"] = 0;
         Press(KeyCode.Space);
+        Host.Frame();
         Assert.Equal(1, jumps);
         Assert.Equal(10, body.velocity.y, 3);
     }

@@ -43,6 +43,11 @@ namespace SimpleJSON
             }
         }
 
+        public int Count
+        {
+            get { return e.ValueKind == JsonValueKind.Array ? e.GetArrayLength() : 0; }
+        }
+
         public string Value
         {
             get
