@@ -28,6 +28,7 @@ public class RaceTests : SceneTest
         o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, v);
     static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s)));
     static void Finish(RaceLevel l) => l.Finish.SendMessage("OnTriggerEnter", l.CarCollider);
+    static float Best() => float.Parse(PlayerPrefs.GetString("UKITjqQ3494D8Zd")) + float.Parse(PlayerPrefs.GetString("w23g546rpxL0nDI"));
 
     [Fact]
     public void J8_StartGameHandsTheRaceToTheCar()
@@ -133,7 +134,7 @@ public class RaceTests : SceneTest
         Assert.Equal("0", Profile.HightScore);
         Finish(level);
         Assert.Equal(lap.ToString(), Profile.HightScore);
-        Assert.Equal(score, float.Parse(PlayerPrefs.GetString("UKITjqQ3494D8Zd")) + float.Parse(PlayerPrefs.GetString("w23g546rpxL0nDI")), 2);
+        Assert.Equal(score, Best(), 2);
         Assert.Equal(2, coins.Count(c => c.Activated));
         Assert.Equal(0, Game(level).GameTime);
         Assert.Equal("0", Play(level).get_score());
@@ -168,7 +169,6 @@ public class RaceTests : SceneTest
     public void HighScoreHashAndBestLapFollowTheirOwnLaps()
     {
         var level = Race();
-        float Best() => float.Parse(PlayerPrefs.GetString("UKITjqQ3494D8Zd")) + float.Parse(PlayerPrefs.GetString("w23g546rpxL0nDI"));
         RaceLevel.Run(6, 0.5f); // long frames: the lap clock drops one a second
         Finish(level);
         Assert.Equal(4, Best());
